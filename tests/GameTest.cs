@@ -1,0 +1,40 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+//Engine and game state are static
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts each test at the menu as the program does, with a fixed random seed and standard error
+/// (sounds, logs, gizmos) captured; tests drive the game with the program's commands.
+/// </summary>
+public abstract class GameTest
+{
+    //Fields
+    protected readonly StringWriter errors = new StringWriter();
+
+    //Methods
+    protected GameTest()
+    {
+        Console.SetError(errors);
+        UnityEngine.Random.InitState(1);
+        Engine.quit = false;
+        Scenes.Register();
+        Engine.Load(0);
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Program.Command(command);
+        }
+    }
+
+    protected static GameObject Find(string name)
+    {
+        return GameObject.Find(name);
+    }
+}
