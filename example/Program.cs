@@ -68,6 +68,7 @@ public static class Program
         GameObject bar = GameObject.Find("HungerBar");
         GameObject highscore = GameObject.Find("Highscore");
         GameObject loading = GameObject.Find("Loading");
+        GameObject model = GameObject.Find("PlayerObj");
         GameObject nearest = GameObject.FindGameObjectsWithTag("Veggie").Concat(GameObject.FindGameObjectsWithTag("Trap"))
             .OrderBy(o => (o.transform.position - here).magnitude).FirstOrDefault();
         string ui = canvas == null ? "" : string.Join(",", Enumerable.Range(0, canvas.transform.childCount)
@@ -82,7 +83,8 @@ public static class Program
             + " ui " + (ui == "" ? "-" : ui)
             + " veggies " + GameObject.FindGameObjectsWithTag("Veggie").Length + " traps " + GameObject.FindGameObjectsWithTag("Trap").Length
             + " moles " + GameObject.FindGameObjectsWithTag("Mole").Length
-            + " nearest " + (nearest == null ? "-" : nearest.name + " " + Number(nearest.transform.position.x) + " " + Number(nearest.transform.position.z));
+            + " nearest " + (nearest == null ? "-" : nearest.name + " " + Number(nearest.transform.position.x) + " " + Number(nearest.transform.position.z))
+            + " facing " + (model == null ? "-" : Number(model.transform.forward.x) + " " + Number(model.transform.forward.z));
     }
 
     private static string Number(double value)

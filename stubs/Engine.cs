@@ -83,6 +83,7 @@ namespace UnityEngine
             Broadcast("Update");
             Routines();
             frameCount++;
+            doomed.ForEach(o => o.transform.parent = null);
             doomed.ForEach(Remove);
             doomed.Clear();
             if (sceneToLoad >= 0)
@@ -122,7 +123,8 @@ namespace UnityEngine
             return Active().Where(o => (layerMask & 1 << o.layer) != 0).SelectMany(o => o.components.OfType<Collider>());
         }
 
-        //Enter, Stay and Exit for each pair of a trigger and a collider where one object has a Rigidbody
+        //Enter, Stay and Exit for each pair of a trigger and a collider where one object has a Rigidbody;
+        //a pair also parts when one of them is removed or deactivated
         private static void Triggers()
         {
             List<Collider> colliders = Colliders(~0).ToList();
@@ -142,22 +144,22 @@ namespace UnityEngine
             {
                 SendBoth(a, b, touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter");
             }
-            foreach ((Collider a, Collider b) in touching.Where(p => !now.Contains(p) && colliders.Contains(p.Item1) && colliders.Contains(p.Item2)))
+            foreach ((Collider a, Collider b) in touching.Where(p => !now.Contains(p)))
             {
                 SendBoth(a, b, "OnTriggerExit");
             }
             touching = now;
         }
 
+        //Only to objects that are still active
         private static void SendBoth(Collider a, Collider b, string message)
         {
-            foreach (MonoBehaviour behaviour in a.gameObject.components.OfType<MonoBehaviour>().ToList())
+            foreach ((Collider self, Collider other) in new[] { (a, b), (b, a) }.Where(p => p.Item1.gameObject.activeInHierarchy))
             {
-                Send(behaviour, message, b);
-            }
-            foreach (MonoBehaviour behaviour in b.gameObject.components.OfType<MonoBehaviour>().ToList())
-            {
-                Send(behaviour, message, a);
+                foreach (MonoBehaviour behaviour in self.gameObject.components.OfType<MonoBehaviour>().ToList())
+                {
+                    Send(behaviour, message, other);
+                }
             }
         }
 
@@ -194,13 +196,12 @@ namespace UnityEngine
             }
         }
 
-        //Removes an object with its children, and takes it from its parent
+        //Removes an object with its children
         private static void Remove(GameObject o)
         {
             o.destroyed = true;
             objects.Remove(o);
-            o.transform.parent = null;
-            o.transform.children.ToList().ForEach(child => Remove(child.gameObject));
+            o.transform.children.ForEach(child => Remove(child.gameObject));
         }
 
         //Copies the object and its children; fields that point into the original point into the copy

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,5 +37,12 @@ public abstract class GameTest
     protected static GameObject Find(string name)
     {
         return GameObject.Find(name);
+    }
+
+    //A copy of a prefab of the game scene, as the spawner makes them
+    protected static GameObject Spawn(string prefab, Vector3 position)
+    {
+        VeggieSpawnerController spawner = Find("Spawner").GetComponent<VeggieSpawnerController>();
+        return UnityEngine.Object.Instantiate(spawner.typesOfVeggies.Append(spawner.mole).First(p => p.name == prefab), position, Quaternion.identity);
     }
 }
