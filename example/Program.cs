@@ -79,7 +79,7 @@ public static class Program
             + " score " + StaticController.score + " text \"" + highscore?.GetComponent<TextMeshProUGUI>().text + "\""
             + " loading " + (loading == null ? "-" : Number(loading.GetComponent<Slider>().value))
             + " trapped " + Flag(StaticController.trapped) + " pull " + Flag(StaticController.pull)
-            + " invincible " + Flag(StaticController.invincible) + " crown " + Flag(player != null && player.transform.childCount > 2 && player.transform.GetChild(2).gameObject.activeSelf)
+            + " invincible " + Flag(StaticController.invincible) + " crown " + Flag(GameObject.Find("Crown") != null)
             + " ui " + (ui == "" ? "-" : ui)
             + " veggies " + GameObject.FindGameObjectsWithTag("Veggie").Length + " traps " + GameObject.FindGameObjectsWithTag("Trap").Length
             + " moles " + GameObject.FindGameObjectsWithTag("Mole").Length

@@ -55,28 +55,6 @@ namespace UnityEngine
         {
             return Math.Max(Math.Abs(gap) - size / 2, 0);
         }
-
-        //Whether the segment from start to end meets the box
-        internal bool Meets(Vector3 start, Vector3 end)
-        {
-            float enter = 0, exit = 1;
-            Vector3 center = transform.position, step = end - start;
-            return Slab(start.x - center.x, step.x, size.x / 2, ref enter, ref exit)
-                && Slab(start.y - center.y, step.y, size.y / 2, ref enter, ref exit)
-                && Slab(start.z - center.z, step.z, size.z / 2, ref enter, ref exit);
-        }
-
-        private static bool Slab(float start, float step, float half, ref float enter, ref float exit)
-        {
-            if (step == 0)
-            {
-                return Math.Abs(start) <= half;
-            }
-            float near = (-half - start) / step, far = (half - start) / step;
-            enter = Math.Max(enter, Math.Min(near, far));
-            exit = Math.Min(exit, Math.Max(near, far));
-            return enter <= exit;
-        }
     }
 
     public static class Physics
@@ -87,9 +65,10 @@ namespace UnityEngine
             return Engine.Colliders(layerMask).Any(c => c.Distance(position) <= radius);
         }
 
+        //Looks for a box at a hundred steps along the segment
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
         {
-            return Engine.Colliders(layerMask).Any(c => c.Meets(origin, origin + direction.normalized * maxDistance));
+            return Enumerable.Range(0, 101).Any(i => CheckSphere(origin + direction.normalized * (maxDistance * i / 100), 0, layerMask));
         }
     }
 

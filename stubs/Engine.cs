@@ -43,9 +43,7 @@ namespace UnityEngine
         //Removes every object and runs the scene's builder
         public static void Load(int index)
         {
-            objects.ForEach(o => o.destroyed = true);
             objects.Clear();
-            doomed.Clear();
             routines.Clear();
             touching.Clear();
             sceneToLoad = -1;
@@ -63,16 +61,8 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.awoken))
-            {
-                behaviour.awoken = true;
-                Send(behaviour, "Awake");
-            }
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.started))
-            {
-                behaviour.started = true;
-                Send(behaviour, "Start");
-            }
+            Once(Behaviours(), "Awake");
+            Once(Behaviours(), "Start");
             Broadcast("FixedUpdate");
             foreach (GameObject o in Active())
             {
@@ -89,6 +79,15 @@ namespace UnityEngine
             if (sceneToLoad >= 0)
             {
                 Load(sceneToLoad);
+            }
+        }
+
+        //Awake and Start come once to each behaviour on an active object
+        private static void Once(IEnumerable<MonoBehaviour> behaviours, string message)
+        {
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject.activeInHierarchy && b.received.Add(message)).ToList())
+            {
+                Send(behaviour, message);
             }
         }
 
@@ -222,11 +221,7 @@ namespace UnityEngine
             }
             copy.name = original.name + "(Clone)";
             copy.transform.position = position;
-            foreach (MonoBehaviour behaviour in copies.Values.OfType<MonoBehaviour>().Where(b => b.gameObject.activeInHierarchy))
-            {
-                behaviour.awoken = true;
-                Send(behaviour, "Awake");
-            }
+            Once(copies.Values.OfType<MonoBehaviour>(), "Awake");
             return copy;
         }
 

@@ -43,7 +43,7 @@ namespace UnityEngine
     public class MonoBehaviour : Component
     {
         //Fields
-        internal bool awoken, started;
+        internal readonly HashSet<string> received = new HashSet<string>();
 
         //Methods
 

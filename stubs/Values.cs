@@ -33,10 +33,6 @@ namespace UnityEngine
 
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 
-        public override bool Equals(object other) => other is Vector3 v && this == v;
-
-        public override int GetHashCode() => (x, y, z).GetHashCode();
-
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
 
         //Turns the direction of a toward b by the fraction t of the angle between them, and blends the lengths
@@ -67,17 +63,9 @@ namespace UnityEngine
         public float r, g, b, a;
 
         //Methods
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
+        public static Color red => new Color { r = 1, a = 1 };
 
-        public static Color red => new Color(1, 0, 0, 1);
-
-        public static Color yellow => new Color(1, 1, 0, 1);
+        public static Color yellow => new Color { r = 1, g = 1, a = 1 };
 
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})", r, g, b, a);
     }

@@ -39,10 +39,15 @@ public abstract class GameTest
         return GameObject.Find(name);
     }
 
+    protected static GameObject Prefab(string name)
+    {
+        VeggieSpawnerController spawner = Find("Spawner").GetComponent<VeggieSpawnerController>();
+        return spawner.typesOfVeggies.Append(spawner.mole).First(p => p.name == name);
+    }
+
     //A copy of a prefab of the game scene, as the spawner makes them
     protected static GameObject Spawn(string prefab, Vector3 position)
     {
-        VeggieSpawnerController spawner = Find("Spawner").GetComponent<VeggieSpawnerController>();
-        return UnityEngine.Object.Instantiate(spawner.typesOfVeggies.Append(spawner.mole).First(p => p.name == prefab), position, Quaternion.identity);
+        return UnityEngine.Object.Instantiate(Prefab(prefab), position, Quaternion.identity);
     }
 }
