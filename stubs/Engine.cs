@@ -18,7 +18,7 @@ namespace UnityEngine
         public static bool quit;
         //The keys the host holds
         public static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        public static int frameCount;
+        internal static int frameCount;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
         internal static readonly List<Routine> routines = new List<Routine>();
