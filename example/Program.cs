@@ -69,8 +69,8 @@ public static class Program
         GameObject highscore = GameObject.Find("Highscore");
         GameObject loading = GameObject.Find("Loading");
         GameObject model = GameObject.Find("PlayerObj");
-        GameObject nearest = GameObject.FindGameObjectsWithTag("Veggie").Concat(GameObject.FindGameObjectsWithTag("Trap"))
-            .OrderBy(o => (o.transform.position - here).magnitude).FirstOrDefault();
+        GameObject[] veggies = GameObject.FindGameObjectsWithTag("Veggie"), traps = GameObject.FindGameObjectsWithTag("Trap");
+        GameObject nearest = veggies.Concat(traps).OrderBy(o => (o.transform.position - here).magnitude).FirstOrDefault();
         string ui = canvas == null ? "" : string.Join(",", Enumerable.Range(0, canvas.transform.childCount)
             .Select(canvas.transform.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.name));
         return "scene " + Engine.loadedScene + " time " + Number(Engine.time)
@@ -81,7 +81,7 @@ public static class Program
             + " trapped " + Flag(StaticController.trapped) + " pull " + Flag(StaticController.pull)
             + " invincible " + Flag(StaticController.invincible) + " crown " + Flag(GameObject.Find("Crown") != null)
             + " ui " + (ui == "" ? "-" : ui)
-            + " veggies " + GameObject.FindGameObjectsWithTag("Veggie").Length + " traps " + GameObject.FindGameObjectsWithTag("Trap").Length
+            + " veggies " + veggies.Length + " traps " + traps.Length
             + " moles " + GameObject.FindGameObjectsWithTag("Mole").Length
             + " nearest " + (nearest == null ? "-" : nearest.name + " " + Number(nearest.transform.position.x) + " " + Number(nearest.transform.position.z))
             + " facing " + (model == null ? "-" : Number(model.transform.forward.x) + " " + Number(model.transform.forward.z));
