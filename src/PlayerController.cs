@@ -28,6 +28,9 @@ public class PlayerController : MonoBehaviour
     public Animator animator;
     public Animator animatorTrap;
 
+    //The running end of the invincibility
+    private Coroutine invincibleEnd;
+
     //Methods
 
     private void Awake()
@@ -55,11 +58,10 @@ public class PlayerController : MonoBehaviour
             UnityEngine.SceneManagement.SceneManager.LoadScene(2);
         }
 
-        if (StaticController.invincible)
+        if (StaticController.invincible && invincibleEnd == null)
         {
-            // Starts a new 10-second coroutine on every frame while invincible, so the first one
-            // to finish ends invincibility for all.
-            StartCoroutine(DestroyInvincible());
+            // One 10-second coroutine ends invincibility; a new golden carrot starts it again.
+            invincibleEnd = StartCoroutine(DestroyInvincible());
         }
     }
 
@@ -134,6 +136,11 @@ public class PlayerController : MonoBehaviour
 
                         //SetActive turns on the crown, says to the player he's invincible
                         transform.GetChild(2).gameObject.SetActive(true);
+                        if (invincibleEnd != null)
+                        {
+                            StopCoroutine(invincibleEnd);
+                            invincibleEnd = null;
+                        }
                         // Unity names spawned copies with a "(Clone)" suffix, so both the placed
                         // and the spawned golden carrot match.
                         StaticController.invincible = true;

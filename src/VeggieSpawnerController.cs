@@ -47,9 +47,10 @@ public class VeggieSpawnerController : MonoBehaviour
             // already has a vegetable.
             int chosenChild = Random.Range(0, grounds[chosenGround].transform.GetChild(0).transform.childCount);
 
-            //If the ground has no spawn points or the target spawn already has a veggie, we reroll again
+            //If the ground has no spawn points or the target spawn already has a veggie, we reroll again on the next frame
             while (grounds[chosenGround].transform.childCount == 0 || grounds[chosenGround].transform.GetChild(0).transform.GetChild(chosenChild).transform.childCount >= 1)
             {
+                yield return null;
                 chosenGround = Random.Range(0, grounds.Length);
                 choseneVeggie = Random.Range(0, typesOfVeggies.Length);
                 chosenChild = Random.Range(0, grounds[chosenGround].transform.GetChild(0).transform.childCount);

@@ -48,15 +48,27 @@ namespace UnityEngine
         //Methods
 
         //Runs the first step at once, the rest in the player loop
-        public void StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
-            Engine.Resume(new Engine.Routine { owner = this, steps = routine });
+            Engine.Routine started = new Engine.Routine { owner = this, steps = routine };
+            Engine.Resume(started);
+            return started;
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Engine.routines.Remove((Engine.Routine)routine);
         }
 
         public void Invoke(string methodName, float time)
         {
             Engine.routines.Add(new Engine.Routine { owner = this, method = methodName, due = Engine.time + time });
         }
+    }
+
+    //A started coroutine
+    public class Coroutine
+    {
     }
 
     public class GameObject : Object

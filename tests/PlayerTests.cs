@@ -95,7 +95,8 @@ public class PlayerTests : GameTest
         Do("hold E 2.1");
         Assert.True(StaticController.invincible);
         Assert.NotNull(Find("Crown"));
-        Do("hold - 9.8");
+        Spawn("GoldenCarrot", Position);
+        Do("hold - 5", "hold E 2.1", "hold - 9.8");
         Assert.True(StaticController.invincible);
         Do("hold - 0.4");
         Assert.False(StaticController.invincible);

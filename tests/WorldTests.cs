@@ -35,7 +35,7 @@ public class WorldTests : GameTest
         Assert.Equal(1, Veggies.Length + Traps.Length);
         Do("hold - 2.2");
         Assert.Equal(2, Veggies.Length + Traps.Length);
-        Do("hold - 25");
+        Do("hold - 35");
         foreach (GameObject veggie in Veggies)
         {
             VeggieController controller = veggie.GetComponent<VeggieController>();
@@ -49,6 +49,14 @@ public class WorldTests : GameTest
         }
         Assert.NotEmpty(Traps);
         Assert.All(Traps, trap => Assert.True(trap.transform.parent == null && trap.transform.localScale == new Vector3(1, 1, 1)));
+        foreach (GameObject ground in Find("Spawner").GetComponent<VeggieSpawnerController>().grounds)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                new GameObject("Taken").transform.parent = ground.transform.GetChild(0).GetChild(i);
+            }
+        }
+        Assert.True(System.Threading.Tasks.Task.Run(() => Do("hold - 6")).Wait(5000));
     }
 
     [Fact]
