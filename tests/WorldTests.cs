@@ -51,7 +51,7 @@ public class WorldTests : GameTest
         Assert.All(Traps, trap => Assert.True(trap.transform.parent == null && trap.transform.localScale == new Vector3(1, 1, 1)));
         foreach (GameObject ground in Find("Spawner").GetComponent<VeggieSpawnerController>().grounds)
         {
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < ground.transform.GetChild(0).childCount; i++)
             {
                 new GameObject("Taken").transform.parent = ground.transform.GetChild(0).GetChild(i);
             }
