@@ -42,7 +42,7 @@ public class VeggieSpawnerController : MonoBehaviour
         {
             //choose random 
             int chosenGround = Random.Range(0, grounds.Length);
-            int choseneVeggie = Random.Range(0, typesOfVeggies.Length);
+            int chosenVeggie = Random.Range(0, typesOfVeggies.Length);
             // Spawn points are the children of each ground's first child; a point holding a child
             // already has a vegetable.
             int chosenChild = Random.Range(0, grounds[chosenGround].transform.GetChild(0).transform.childCount);
@@ -52,14 +52,14 @@ public class VeggieSpawnerController : MonoBehaviour
             {
                 yield return null;
                 chosenGround = Random.Range(0, grounds.Length);
-                choseneVeggie = Random.Range(0, typesOfVeggies.Length);
+                chosenVeggie = Random.Range(0, typesOfVeggies.Length);
                 chosenChild = Random.Range(0, grounds[chosenGround].transform.GetChild(0).transform.childCount);
             }
 
             //Spawning
             GameObject veggie;
             // Traps are not parented, so they never occupy a spawn point.
-            veggie = Instantiate(typesOfVeggies[choseneVeggie], grounds[chosenGround].transform.GetChild(0).transform.GetChild(chosenChild).transform.position, Quaternion.identity);
+            veggie = Instantiate(typesOfVeggies[chosenVeggie], grounds[chosenGround].transform.GetChild(0).transform.GetChild(chosenChild).transform.position, Quaternion.identity);
 
             //We don't want to change the scale of the trap
             if(veggie.tag != "Trap")
