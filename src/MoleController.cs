@@ -155,12 +155,12 @@ public class MoleController : MonoBehaviour
             // one.
             isWhile = true;
             timer = 0;
-            StartCoroutine(ExampleCoroutine());
+            StartCoroutine(ShowHead());
         }        
     }
 
     //while loop for showing the head
-    IEnumerator ExampleCoroutine()
+    IEnumerator ShowHead()
     {
         // Two seconds of searching, then the pop sound, then two more seconds before the mole goes
         // down and starts walking.
