@@ -122,10 +122,10 @@ public class PlayerController : MonoBehaviour
 
                     //Update the hunger with the score from the gainedscore
                     StaticController.hunger = StaticController.hunger + other.GetComponent<VeggieController>().gainedScore;
-                    // Hunger is capped at 100, the same as maxHunger.
-                    if (StaticController.hunger > 100)
+                    // Hunger is capped at maxHunger.
+                    if (StaticController.hunger > StaticController.maxHunger)
                     {
-                        StaticController.hunger = 100;
+                        StaticController.hunger = StaticController.maxHunger;
                     }
 
                     UILoading.GetComponent<Slider>().value = 0;

@@ -24,7 +24,7 @@ public class VeggieSpawnerController : MonoBehaviour
         //reset score and hunger when we start the scene
         StaticController.score = 0;
         // The static values would otherwise carry over from the previous run.
-        StaticController.hunger = 100;
+        StaticController.hunger = StaticController.maxHunger;
     }
     private void Start()
     {
