@@ -57,9 +57,8 @@ public class VeggieSpawnerController : MonoBehaviour
             }
 
             //Spawning
-            GameObject veggie;
             // Traps are not parented, so they never occupy a spawn point.
-            veggie = Instantiate(typesOfVeggies[chosenVeggie], grounds[chosenGround].transform.GetChild(0).transform.GetChild(chosenChild).transform.position, Quaternion.identity);
+            GameObject veggie = Instantiate(typesOfVeggies[chosenVeggie], grounds[chosenGround].transform.GetChild(0).transform.GetChild(chosenChild).transform.position, Quaternion.identity);
 
             //We don't want to change the scale of the trap
             if(veggie.tag != "Trap")
